@@ -1,0 +1,20 @@
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+using MELNOVIK.ViewModels;
+
+
+namespace MELTEDOR.Views
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class LoginPage : MELNOVIK.Controls.ModalPage, IPageLifetime
+    {
+        /// <summary>
+        /// Layout is defined in XAML and compiled ahead of time, per the attribute.
+        /// </summary>
+        public LoginPage()
+        {
+		    // Must run first; named controls from the markup are null until it does.
+		    InitializeComponent();
+		}
+    }
+}

@@ -1,0 +1,81 @@
+using System;
+using System.Net;
+using System.Net.Http;
+using System.IO;
+using System.Text;
+using System.Threading;
+using Newtonsoft.Json;
+using System.Threading.Tasks;
+using Newtonsoft.Json.Linq;
+namespace MELNOVIK.Indigo
+{
+    public class CustomHttp
+    {
+        private readonly HttpClient _client;
+        /// <summary>
+        /// With an infinite timeout a post that gets no reply waits until the connection itself
+        /// fails.
+        /// </summary>
+        public CustomHttp()
+        {
+            var handler = new HttpClientHandler();
+            _client = new HttpClient(handler)
+            {
+                Timeout = Timeout.InfiniteTimeSpan,
+                MaxResponseContentBufferSize = 1000000000
+            };
+        }
+        
+        /// <summary>
+        /// post to the url
+        /// </summary>
+        public async Task<TResp> PostFunc<TArgs, TResp>(string uriString, TArgs args)
+        {
+            try
+            {
+                var uri = new Uri(uriString);
+                var content = new StringContent(JsonConvert.SerializeObject(args), Encoding.UTF8, "application/json");
+                var response = await _client.PostAsync(uri, content);
+
+                if (response.IsSuccessStatusCode)
+                {
+                    return default(TResp);
+                }
+                else
+                {
+                    // Throwing a null return makes the runtime raise a NullReferenceException
+                    // instead.
+                    throw ExceptionFromErrorResponse(response);
+                }
+            }
+            catch(Exception e)
+            {
+                // Rethrowing the caught object this way resets its stack trace to this line.
+                throw e;
+            }
+        }
+
+        private static Exception ExceptionFromErrorResponse(HttpResponseMessage response)
+        {
+            // Status 601 reads the body and returns null, which the caller then throws.
+            if (response.StatusCode == (HttpStatusCode)601)
+            {
+                var olsMessage = response.Content.ReadAsStringAsync().Result;
+                return null;
+            }
+            // A JSON error body is expected to carry ExceptionType and Message fields, joined as
+            // "Type: Message".
+            if (response.Content.Headers.ContentType.MediaType == "application/json")
+            {
+                var stream = new StreamReader(response.Content.ReadAsStreamAsync().Result);
+                var message = stream.ReadToEnd();
+                var errorObject = (JObject)JsonConvert.DeserializeObject(message);
+                var exceptionTypeName = (string)errorObject["ExceptionType"];
+                var exceptionMessage = (string)errorObject["Message"];
+                return new Exception(exceptionTypeName + ": " + exceptionMessage);
+            }
+            // Any other error reply gives a plain Exception with no details.
+            throw new Exception();
+        }
+    }
+}
