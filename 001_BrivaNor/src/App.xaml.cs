@@ -1,5 +1,4 @@
 using GalaSoft.MvvmLight.Ioc;
-using MELTEDOR.Extensions;
 using MELNOVIK.Services;
 using MELNOVIK.Views;
 

@@ -92,7 +92,7 @@ namespace MELTEDOR.Services
                 {
                     string url = string.Format(_strings["AcctTransactionsUrl"], sessionToken);
 
-                    var vmWorkflow = new VmMeltedorModalWebWorkflow(_strings["AcctTransactionsPageTitle"], url);
+                    var vmWorkflow = new VmMeltedorAcctSettingsWorkflow(_strings["AcctTransactionsPageTitle"], url);
                     // Reuses the account settings view key; any result from Execute is ignored.
                     await _nav.PushModal(ViewKey.MeltedorAcctSettings, vmWorkflow);
                     try

@@ -1,0 +1,6 @@
+namespace MELNOVIK.AppServices
+{
+    public interface IApiServiceFactory
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace MELNOVIK.Platform
+{
+    public interface IApplicationTrackingService
+    {
+        void registerAppEvent();
+    }
+}

@@ -1,0 +1,9 @@
+namespace MELNOVIK.ServiceModel.Account
+{
+    /// <summary>
+    /// Sent with MessageType.LoggedIn.
+    /// </summary>
+    public class LoginResp
+    {
+    }
+}

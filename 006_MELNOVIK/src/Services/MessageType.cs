@@ -1,0 +1,10 @@
+namespace MELNOVIK.Services
+{
+    public enum MessageType
+    {
+        LoggedIn,
+        LoggedOut,
+        AppSuspended,
+        PostResumeSessionValid
+    }
+}

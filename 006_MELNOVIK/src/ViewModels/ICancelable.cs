@@ -1,0 +1,7 @@
+namespace MELNOVIK.ViewModels
+{
+    public interface ICancelable
+    {
+        void Cancel();
+    }
+}
