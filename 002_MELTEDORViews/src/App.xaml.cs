@@ -38,6 +38,9 @@ namespace MELTEDOR
 
             var nav = ioc.GetInstance<NavigationService2>();
             nav.Configure(ViewKey.Login, typeof(LoginPage));
+            nav.Configure(ViewKey.MyAccount, typeof(MyAccountPage));
+            nav.Configure(ViewKey.SettingsMenu, typeof(SettingsMenuPage));
+            nav.Configure(ViewKey.MeltedorAcctSettings, typeof(MeltedorAcctSettingsPage));
         }
 
         protected override async void OnStart()
