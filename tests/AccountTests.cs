@@ -13,6 +13,8 @@ namespace BrivaNor.Tests
     public class AccountTests
     {
         private readonly StringService _strings;
+        // A field, not a local: MessagingCenter holds a callback's target weakly.
+        private bool _loggedOut;
 
         public AccountTests()
         {
@@ -28,8 +30,7 @@ namespace BrivaNor.Tests
         [Fact]
         public void AccountSettingsLogoutConfirmationGoesHomeAndLogsOut()
         {
-            var loggedOut = false;
-            Messaging.Subscribe(this, MessageType.LoggedOut, sender => loggedOut = true);
+            Messaging.Subscribe(this, MessageType.LoggedOut, sender => _loggedOut = true);
             Phone.Press("My Account");
             Phone.Press("Account Settings");
             Assert.Equal(string.Format(_strings["AcctSettingsUrl"], "tok123"), WebUrl);
@@ -38,7 +39,7 @@ namespace BrivaNor.Tests
             Assert.True(Phone.Navigate("quatavan://logoutconfirmation"));
 
             Assert.Null(VmMain.AuthDelegateData);
-            Assert.True(loggedOut);
+            Assert.True(_loggedOut);
             Assert.Same(Phone.Main.RootPage, Phone.Main.CurrentPage);
             Assert.IsType<LoginPage>(Phone.Main.Navigation.ModalStack.Single());
         }

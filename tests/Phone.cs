@@ -29,7 +29,7 @@ namespace BrivaNor.Tests
 
         public static void Press(string text)
         {
-            SynchronizationContext.SetSynchronizationContext(null);
+            MainThread();
             Descendants(Top).OfType<Button>().Single(button => button.Text == text).SendClicked();
         }
 
@@ -38,7 +38,7 @@ namespace BrivaNor.Tests
         /// </summary>
         public static bool Navigate(string url)
         {
-            SynchronizationContext.SetSynchronizationContext(null);
+            MainThread();
             var args = new WebNavigatingEventArgs(WebNavigationEvent.NewPage, new UrlWebViewSource { Url = url }, url);
             Web.SendNavigating(args);
             return args.Cancel;
@@ -46,8 +46,25 @@ namespace BrivaNor.Tests
 
         public static void Loaded(string url, WebNavigationResult result)
         {
-            SynchronizationContext.SetSynchronizationContext(null);
+            MainThread();
             Web.SendNavigated(new WebNavigatedEventArgs(WebNavigationEvent.NewPage, new UrlWebViewSource { Url = url }, url, result));
+        }
+
+        public static void Sleep()
+        {
+            MainThread();
+            App.SendSleep();
+        }
+
+        public static void Resume()
+        {
+            MainThread();
+            App.SendResume();
+        }
+
+        private static void MainThread()
+        {
+            SynchronizationContext.SetSynchronizationContext(null);
         }
 
         private static IEnumerable<Element> Descendants(Element element)

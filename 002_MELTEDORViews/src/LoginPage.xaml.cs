@@ -1,5 +1,8 @@
+using System;
+using GalaSoft.MvvmLight.Ioc;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
+using MELTEDOR.Services;
 using MELNOVIK.ViewModels;
 
 
@@ -16,5 +19,10 @@ namespace MELTEDOR.Views
 		    // Must run first; named controls from the markup are null until it does.
 		    InitializeComponent();
 		}
+
+        private void OnRegisterClicked(object sender, EventArgs e)
+        {
+            SimpleIoc.Default.GetInstance<MeltedorNavigationService>().Register();
+        }
     }
 }

@@ -3,6 +3,7 @@ using System.Threading.Tasks;
 using GalaSoft.MvvmLight.Ioc;
 using MELTEDOR.ViewModels;
 using MELTEDOR.ViewModels.Account;
+using MELNOVIK.ServiceModel.Account;
 using MELNOVIK.Services;
 using MELNOVIK.ViewModels;
 
@@ -66,6 +67,41 @@ namespace MELTEDOR.Services
                         _nav.NavigateHome();
                         _main.LogoutCommand.Execute(null);
                     }
+                }
+            }
+            catch (TaskCanceledException) { }
+            catch (Exception e)
+            {
+                await _notify.HandleException(e);
+            }
+        }
+
+        /// <summary>
+        /// Starts the sign-up modal workflow; a user name and token handed back start the session
+        /// </summary>
+        public async void Register()
+        {
+            try
+            {
+                var tokenData = new LoginTokenData();
+                var vmWorkflow = new VmMeltedorRegisterWorkflow(_strings["RegisterPageTitle"], _strings["RegisterUrl"], tokenData);
+                await _nav.PushModal(ViewKey.MeltedorAcctSettings, vmWorkflow);
+
+                bool registered;
+                try
+                {
+                    registered = await vmWorkflow.Execute();
+                }
+                finally
+                {
+                    _nav.PopModal();
+                }
+
+                if (registered)
+                {
+                    VmMain.AuthDelegateData = tokenData.IssuerValues;
+                    _nav.NavigateHome();
+                    Messaging.Send(this, MessageType.LoggedIn, new LoginResp());
                 }
             }
             catch (TaskCanceledException) { }

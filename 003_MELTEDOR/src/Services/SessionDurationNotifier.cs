@@ -79,10 +79,12 @@ namespace MELTEDOR.Services
                 {
                     try
                     {
-                        // If the due time has already passed, duration is negative; Task.Delay
-                        // accepts only -1 ms as a negative value, so other negatives make it
-                        // throw.
+                        // A due time already past waits zero.
                         var duration = _nextNotificationDue.Value - DateTime.Now;
+                        if (duration < TimeSpan.Zero)
+                        {
+                            duration = TimeSpan.Zero;
+                        }
                         _logger.Debug(Tag, $"Delaying for {duration}");
                         await Task.Delay(duration, _cancelTokenSource.Token);
 

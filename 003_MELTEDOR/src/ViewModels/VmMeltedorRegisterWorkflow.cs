@@ -14,7 +14,7 @@ namespace MELTEDOR.ViewModels
     /// </summary>
     public class VmMeltedorRegisterWorkflow : VmMeltedorWebWorkflowBase, ICancelable
     {
-        private readonly string _tag = "VmMeltedorPostLoginWorkflow";
+        private readonly string _tag = "VmMeltedorRegisterWorkflow";
 
         private readonly LoginTokenData _tokenData;
         private readonly TaskCompletionSource<bool> _modalCompletionSource = new TaskCompletionSource<bool>();
