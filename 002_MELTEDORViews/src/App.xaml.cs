@@ -3,6 +3,9 @@ using MELTEDOR.Services;
 using MELTEDOR.ViewModels.Account;
 using MELTEDOR.ViewModels.Settings;
 using MELTEDOR.Views;
+using MELNOVIK.Indigo;
+using MELNOVIK.Indigo.Models;
+using MELNOVIK.Platform;
 using MELNOVIK.Services;
 using MELNOVIK.ViewModels;
 using MELNOVIK.ViewModels.Account;
@@ -28,6 +31,7 @@ namespace MELTEDOR
             ioc.Register<StringService>();
             ioc.Register<NavigationService2>();
             ioc.Register<InteractionService>();
+            ioc.Register<IApplicationTrackingService, IndigoIntegrationService>();
             ioc.Register<VmNotification>();
             ioc.Register<VmMain>();
             ioc.Register<MeltedorNavigationService>();
@@ -45,6 +49,12 @@ namespace MELTEDOR
 
         protected override async void OnStart()
         {
+            var strings = SimpleIoc.Default.GetInstance<StringService>();
+            var tracking = (IndigoIntegrationService)SimpleIoc.Default.GetInstance<IApplicationTrackingService>();
+            tracking.IndigoEndPoint = strings["IndigoEndPoint"];
+            AppEvent.Instance.FrontEnd = strings["IndigoFrontEnd"];
+            tracking.registerAppEvent();
+
             if (VmMain.AuthDelegateData == null)
             {
                 await SimpleIoc.Default.GetInstance<NavigationService2>().PushModal(ViewKey.Login, null);

@@ -39,33 +39,30 @@ namespace MELNOVIK.Indigo
 
                 if (response.IsSuccessStatusCode)
                 {
-                    return default(TResp);
+                    return JsonConvert.DeserializeObject<TResp>(await response.Content.ReadAsStringAsync());
                 }
                 else
                 {
-                    // Throwing a null return makes the runtime raise a NullReferenceException
-                    // instead.
                     throw ExceptionFromErrorResponse(response);
                 }
             }
-            catch(Exception e)
+            catch(Exception)
             {
-                // Rethrowing the caught object this way resets its stack trace to this line.
-                throw e;
+                throw;
             }
         }
 
         private static Exception ExceptionFromErrorResponse(HttpResponseMessage response)
         {
-            // Status 601 reads the body and returns null, which the caller then throws.
+            // Status 601 carries the error's text in its body.
             if (response.StatusCode == (HttpStatusCode)601)
             {
                 var olsMessage = response.Content.ReadAsStringAsync().Result;
-                return null;
+                return new Exception(olsMessage);
             }
             // A JSON error body is expected to carry ExceptionType and Message fields, joined as
             // "Type: Message".
-            if (response.Content.Headers.ContentType.MediaType == "application/json")
+            if (response.Content.Headers.ContentType?.MediaType == "application/json")
             {
                 var stream = new StreamReader(response.Content.ReadAsStreamAsync().Result);
                 var message = stream.ReadToEnd();
@@ -74,8 +71,8 @@ namespace MELNOVIK.Indigo
                 var exceptionMessage = (string)errorObject["Message"];
                 return new Exception(exceptionTypeName + ": " + exceptionMessage);
             }
-            // Any other error reply gives a plain Exception with no details.
-            throw new Exception();
+            // Any other error reply names its status.
+            return new Exception($"{(int)response.StatusCode} {response.ReasonPhrase}");
         }
     }
 }
