@@ -25,15 +25,13 @@ namespace BrivaNor.Tests
             SimpleIoc.Default.GetInstance<NavigationService2>().NavigateHome();
         }
 
-        private string WebUrl => ((UrlWebViewSource)Phone.Web.Source).Url;
-
         [Fact]
         public void AccountSettingsLogoutConfirmationGoesHomeAndLogsOut()
         {
             Messaging.Subscribe(this, MessageType.LoggedOut, sender => _loggedOut = true);
             Phone.Press("My Account");
             Phone.Press("Account Settings");
-            Assert.Equal(string.Format(_strings["AcctSettingsUrl"], "tok123"), WebUrl);
+            Assert.Equal(string.Format(_strings["AcctSettingsUrl"], "tok123"), Phone.WebUrl);
             Assert.True(Phone.Web.IsVisible);
 
             Assert.True(Phone.Navigate("quatavan://logoutconfirmation"));
@@ -49,7 +47,7 @@ namespace BrivaNor.Tests
         {
             Phone.Press("My Account");
             Phone.Press("Transactions");
-            Assert.Equal(string.Format(_strings["AcctTransactionsUrl"], "tok123"), WebUrl);
+            Assert.Equal(string.Format(_strings["AcctTransactionsUrl"], "tok123"), Phone.WebUrl);
             Assert.Equal(_strings["AcctTransactionsPageTitle"], Phone.Top.Title);
 
             Phone.Press("Close");
@@ -63,7 +61,7 @@ namespace BrivaNor.Tests
             Phone.Press("Settings");
             Phone.Press("Account Settings");
 
-            Assert.Equal(string.Format(_strings["AcctSettingsUrl"], "tok123"), WebUrl);
+            Assert.Equal(string.Format(_strings["AcctSettingsUrl"], "tok123"), Phone.WebUrl);
         }
 
         [Fact]
@@ -82,7 +80,7 @@ namespace BrivaNor.Tests
         {
             Phone.Press("Settings");
             Phone.Press("Account Settings");
-            var first = WebUrl;
+            var first = Phone.WebUrl;
             Assert.False(Phone.Navigate("http://localhost:5080/account/other"));
             Phone.Loaded("http://localhost:5080/account/other", WebNavigationResult.Failure);
             Assert.IsType<MeltedorAcctSettingsPage>(Phone.Top);

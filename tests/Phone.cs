@@ -22,6 +22,8 @@ namespace BrivaNor.Tests
 
         public static WebView Web => Top.FindByName<WebView>("webView");
 
+        public static string WebUrl => ((UrlWebViewSource)Web.Source).Url;
+
         public static App Start()
         {
             return App = Host.Start(() => new App());

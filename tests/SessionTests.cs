@@ -27,7 +27,7 @@ namespace BrivaNor.Tests
         public void SignUpStartsTheSessionAndGoesHome()
         {
             Phone.Press("Register");
-            Assert.Equal(SimpleIoc.Default.GetInstance<StringService>()["RegisterUrl"], ((UrlWebViewSource)Phone.Web.Source).Url);
+            Assert.Equal(SimpleIoc.Default.GetInstance<StringService>()["RegisterUrl"], Phone.WebUrl);
 
             Assert.True(Phone.Navigate("quatavan://JaneDoe/tok123/"));
 
@@ -54,7 +54,7 @@ namespace BrivaNor.Tests
             Assert.IsType<LoginPage>(Phone.Top);
 
             Phone.Press("Register");
-            Phone.Loaded(((UrlWebViewSource)Phone.Web.Source).Url, WebNavigationResult.Failure);
+            Phone.Loaded(Phone.WebUrl, WebNavigationResult.Failure);
             Assert.Contains("alert: Connection Error: Unable to connect to the service. Please try again later.", Host.Lines);
 
             Assert.IsType<LoginPage>(Phone.Main.Navigation.ModalStack.Single());

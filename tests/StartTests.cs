@@ -4,7 +4,6 @@ using GalaSoft.MvvmLight.Ioc;
 using MELNOVIK.Services;
 using MELNOVIK.Views;
 using MELTEDOR.Views;
-using StandIn;
 using Xamarin.Forms;
 using Xunit;
 
@@ -18,7 +17,7 @@ namespace BrivaNor.Tests
         [Fact]
         public void StartShowsHomeAndLoginWithTheClientsStringsAndTheme()
         {
-            var app = Host.Start(() => new App());
+            var app = Phone.Start();
 
             var strings = SimpleIoc.Default.GetInstance<StringService>();
             Assert.Equal("MOBILE_LANREFEN", strings.StringStoreEnvironment);
