@@ -33,8 +33,11 @@ namespace BrivaNor.Tests
             Phone.Press("Account Settings");
             Assert.Equal(string.Format(_strings["AcctSettingsUrl"], "tok123"), Phone.WebUrl);
             Assert.True(Phone.Web.IsVisible);
+            var page = Phone.Top;
 
             Assert.True(Phone.Navigate("quatavan://logoutconfirmation"));
+            // A back press that reaches the page after it answered changes nothing.
+            page.SendBackButtonPressed();
 
             Assert.Null(VmMain.AuthDelegateData);
             Assert.True(_loggedOut);

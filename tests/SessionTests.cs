@@ -28,8 +28,11 @@ namespace BrivaNor.Tests
         {
             Phone.Press("Register");
             Assert.Equal(SimpleIoc.Default.GetInstance<StringService>()["RegisterUrl"], Phone.WebUrl);
+            var page = Phone.Top;
 
             Assert.True(Phone.Navigate("quatavan://JaneDoe/tok123/"));
+            // A back press that reaches the page after it answered changes nothing.
+            page.SendBackButtonPressed();
 
             Assert.Equal("tok123", VmMain.AuthDelegateData["Meltedor.SsoToken"]);
             Assert.Equal("JaneDoe", VmMain.AuthDelegateData["Meltedor.UserName"], ignoreCase: true);

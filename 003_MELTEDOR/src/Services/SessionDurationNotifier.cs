@@ -71,11 +71,12 @@ namespace MELTEDOR.Services
         private async void Run()
         {
             bool canceled = false;
+            CancellationTokenSource source;
             do
             {
                 // A fresh source per pass, stored in the field so suspend and logout can cancel
                 // the current wait.
-                using (_cancelTokenSource = new CancellationTokenSource())
+                using (source = _cancelTokenSource = new CancellationTokenSource())
                 {
                     try
                     {
@@ -97,8 +98,11 @@ namespace MELTEDOR.Services
                 }
             }
             while (!canceled);
-            // Cleared so a later login can start a new loop.
-            _cancelTokenSource = null;
+            // Cleared so a later login can start a new loop, unless a newer loop holds it.
+            if (_cancelTokenSource == source)
+            {
+                _cancelTokenSource = null;
+            }
         }
 
         private void SendNotification()
@@ -118,7 +122,7 @@ namespace MELTEDOR.Services
                 durationSt = (hours == "1") ? hours + " hour" : hours + " hours";
                 if (minutes != "0")
                 {
-                    durationSt += ", " + minutes + " minutes";
+                    durationSt += (minutes == "1") ? ", " + minutes + " minute" : ", " + minutes + " minutes";
                 }
             }
 

@@ -35,7 +35,7 @@ namespace MELTEDOR.ViewModels
 
         private void CloseCommandExecute()
         {
-            _modalCompletionSource.SetCanceled();
+            _modalCompletionSource.TrySetCanceled();
         }
 
         public override async Task<bool> OnNavigating(WebNavigatingEventArgs args)
@@ -50,7 +50,7 @@ namespace MELTEDOR.ViewModels
             {
                 if (uriObj.Host.ToLower() == "nosso")
                 {
-                    _modalCompletionSource.SetCanceled();
+                    _modalCompletionSource.TrySetCanceled();
                 }
                 else
                 {
@@ -71,7 +71,7 @@ namespace MELTEDOR.ViewModels
                     _tokenData.IssuerValues["Meltedor.UserName"] = username;
                     _tokenData.IssuerValues["Meltedor.SsoToken"] = sessionToken;
 
-                    _modalCompletionSource.SetResult(true);
+                    _modalCompletionSource.TrySetResult(true);
                 }
 
                 // Returning false keeps the web view from trying to load the custom-scheme URL.
@@ -92,7 +92,7 @@ namespace MELTEDOR.ViewModels
             {
                 Logger.Error(_tag, $"Navigation failed to {args.Url}");
                 await Interact.DisplayAlert("Connection Error", "Unable to connect to the service. Please try again later.", "OK");
-                _modalCompletionSource.SetCanceled();
+                _modalCompletionSource.TrySetCanceled();
             }
         }
 
@@ -101,7 +101,7 @@ namespace MELTEDOR.ViewModels
         /// </summary>
         public void Cancel()
         {
-            _modalCompletionSource.SetCanceled();
+            _modalCompletionSource.TrySetCanceled();
         }
 
         /// <summary>

@@ -32,7 +32,7 @@ namespace MELTEDOR.ViewModels.Account
 
         private void CloseCommandExecute()
         {
-            _modalCompletionSource.SetCanceled();
+            _modalCompletionSource.TrySetCanceled();
         }
 
         public override async Task<bool> OnNavigating(WebNavigatingEventArgs args)
@@ -43,7 +43,7 @@ namespace MELTEDOR.ViewModels.Account
             Uri uriObj = new Uri(args.Url);
             if (uriObj.Scheme == "quatavan" && uriObj.Host.ToLower() == "logoutconfirmation")
             {
-                _modalCompletionSource.SetResult(AcctSettingsWorkflowResult.Logout);
+                _modalCompletionSource.TrySetResult(AcctSettingsWorkflowResult.Logout);
                 // Suppress the load of the custom URL; the modal owner acts on the Logout result.
                 return false;
             }
@@ -61,7 +61,7 @@ namespace MELTEDOR.ViewModels.Account
             {
                 Logger.Error(_tag, $"Navigation failed to {args.Url}");
                 await Interact.DisplayAlert("Connection Error", "Unable to connect to the service. Please try again later.", "OK");
-                _modalCompletionSource.SetCanceled();
+                _modalCompletionSource.TrySetCanceled();
             }
         }
 
@@ -70,7 +70,7 @@ namespace MELTEDOR.ViewModels.Account
         /// </summary>
         public void Cancel()
         {
-            _modalCompletionSource.SetCanceled();
+            _modalCompletionSource.TrySetCanceled();
         }
 
         /// <summary>
