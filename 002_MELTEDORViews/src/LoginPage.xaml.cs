@@ -5,7 +5,6 @@ using Xamarin.Forms.Xaml;
 using MELTEDOR.Services;
 using MELNOVIK.ViewModels;
 
-
 namespace MELTEDOR.Views
 {
     [XamlCompilation(XamlCompilationOptions.Compile)]
@@ -16,9 +15,9 @@ namespace MELTEDOR.Views
         /// </summary>
         public LoginPage()
         {
-		    // Must run first; named controls from the markup are null until it does.
-		    InitializeComponent();
-		}
+            // Must run first; named controls from the markup are null until it does.
+            InitializeComponent();
+        }
 
         private void OnRegisterClicked(object sender, EventArgs e)
         {
