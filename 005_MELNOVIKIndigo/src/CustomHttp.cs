@@ -18,8 +18,7 @@ namespace MELNOVIK.Indigo
         /// </summary>
         public CustomHttp()
         {
-            var handler = new HttpClientHandler();
-            _client = new HttpClient(handler)
+            _client = new HttpClient(new HttpClientHandler())
             {
                 Timeout = Timeout.InfiniteTimeSpan,
                 MaxResponseContentBufferSize = 1000000000
@@ -31,24 +30,17 @@ namespace MELNOVIK.Indigo
         /// </summary>
         public async Task<TResp> PostFunc<TArgs, TResp>(string uriString, TArgs args)
         {
-            try
-            {
-                var uri = new Uri(uriString);
-                var content = new StringContent(JsonConvert.SerializeObject(args), Encoding.UTF8, "application/json");
-                var response = await _client.PostAsync(uri, content);
+            var uri = new Uri(uriString);
+            var content = new StringContent(JsonConvert.SerializeObject(args), Encoding.UTF8, "application/json");
+            var response = await _client.PostAsync(uri, content);
 
-                if (response.IsSuccessStatusCode)
-                {
-                    return JsonConvert.DeserializeObject<TResp>(await response.Content.ReadAsStringAsync());
-                }
-                else
-                {
-                    throw ExceptionFromErrorResponse(response);
-                }
-            }
-            catch(Exception)
+            if (response.IsSuccessStatusCode)
             {
-                throw;
+                return JsonConvert.DeserializeObject<TResp>(await response.Content.ReadAsStringAsync());
+            }
+            else
+            {
+                throw ExceptionFromErrorResponse(response);
             }
         }
 
@@ -57,15 +49,14 @@ namespace MELNOVIK.Indigo
             // Status 601 carries the error's text in its body.
             if (response.StatusCode == (HttpStatusCode)601)
             {
-                var olsMessage = response.Content.ReadAsStringAsync().Result;
-                return new Exception(olsMessage);
+                return new Exception(response.Content.ReadAsStringAsync().Result);
             }
             // A JSON error body is expected to carry ExceptionType and Message fields, joined as
             // "Type: Message".
             if (response.Content.Headers.ContentType?.MediaType == "application/json")
             {
-                var stream = new StreamReader(response.Content.ReadAsStreamAsync().Result);
-                var message = stream.ReadToEnd();
+                var reader = new StreamReader(response.Content.ReadAsStreamAsync().Result);
+                var message = reader.ReadToEnd();
                 var errorObject = (JObject)JsonConvert.DeserializeObject(message);
                 var exceptionTypeName = (string)errorObject["ExceptionType"];
                 var exceptionMessage = (string)errorObject["Message"];
