@@ -87,7 +87,7 @@ namespace MELTEDOR.Services
                             duration = TimeSpan.Zero;
                         }
                         _logger.Debug(Tag, $"Delaying for {duration}");
-                        await Task.Delay(duration, _cancelTokenSource.Token);
+                        await Task.Delay(duration, source.Token);
 
                         SendNotification();
                     }
